@@ -35,6 +35,14 @@ public sealed class Browser
     public Task PostBack(string target, string argument = "") =>
         Post(new() { ["__EVENTTARGET"] = target, ["__EVENTARGUMENT"] = argument });
 
+    /// <summary>Checks the named units' boxes and clicks Delete.</summary>
+    public Task Delete(params string[] names)
+    {
+        var fields = names.ToDictionary(name => Target(name).Replace("lnkbtnUnitName", "Chk"), _ => "on");
+        fields["btnDeleteUnit"] = "Delete";
+        return Post(fields);
+    }
+
     /// <summary>The grid's units in page order: the name and the link button's postback target.</summary>
     public List<(string Name, string Target)> Units() =>
         Regex.Matches(Html, @"__doPostBack\(&#39;(gdvUnits\$\w+\$lnkbtnUnitName)&#39;,&#39;&#39;\)"">([^<]*)</a>")

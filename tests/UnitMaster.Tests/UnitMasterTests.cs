@@ -84,12 +84,7 @@ public class UnitMasterTests
         Database.AddUnit("mtr");
         await browser.SignIn();
 
-        await browser.Post(new()
-        {
-            [browser.Target("kg").Replace("lnkbtnUnitName", "Chk")] = "on",
-            [browser.Target("mtr").Replace("lnkbtnUnitName", "Chk")] = "on",
-            ["btnDeleteUnit"] = "Delete",
-        });
+        await browser.Delete("kg", "mtr");
 
         Assert.Equal("Record Deleted Successfully.", browser.Alert());
         Assert.Equal(["ltr"], browser.Units().Select(u => u.Name));
@@ -151,12 +146,7 @@ public class UnitMasterTests
         Database.AddItem(Database.AddUnit("ltr"));
         await browser.SignIn();
 
-        await browser.Post(new()
-        {
-            [browser.Target("kg").Replace("lnkbtnUnitName", "Chk")] = "on",
-            [browser.Target("ltr").Replace("lnkbtnUnitName", "Chk")] = "on",
-            ["btnDeleteUnit"] = "Delete",
-        });
+        await browser.Delete("kg", "ltr");
 
         Assert.Equal("Cannot Delete ltr Because It is in used", browser.Alert());
         Assert.Equal(["ltr"], browser.Units().Select(u => u.Name));
