@@ -64,7 +64,10 @@ namespace DataAccessLayer
         {
             MySqlCommand command = new MySqlCommand(commandText, connection);
             command.CommandType = commandType;
-            command.Parameters.AddRange(parameters);
+            if (parameters != null)
+            {
+                command.Parameters.AddRange(parameters);
+            }
             return command;
         }
 

@@ -64,6 +64,9 @@ public partial class MasterForms_UnitMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            string strScript = "<script language=\"javascript\">alert('Unit List Not Loaded. '); </script>";
+            ScriptManager.RegisterStartupScript(this.Page, typeof(System.Web.UI.Page),
+           "ListMessage", strScript, false);
         }
         finally
         {
@@ -156,7 +159,8 @@ public partial class MasterForms_UnitMaster : System.Web.UI.Page
             ViewState["UnitId"] = Convert.ToString(UnitId);
             //Unit PopUp      
             GetUnitDetails(UnitId);
-            mdlPopupUpdateUnit.Show();
+            if (ViewState["UnitId"].ToString() != "")
+            { mdlPopupUpdateUnit.Show(); }
 
 
         }
@@ -188,6 +192,10 @@ public partial class MasterForms_UnitMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            ViewState["UnitId"] = "";
+            string strScript = "<script language=\"javascript\">alert('Unit Details Not Loaded. '); </script>";
+            ScriptManager.RegisterStartupScript(this.Page, typeof(System.Web.UI.Page),
+           "UserMessage", strScript, false);
         }
         finally
         {
@@ -257,6 +265,13 @@ public partial class MasterForms_UnitMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            string strScript = "<script language=\"javascript\">alert('Unit Information Not Saved. '); </script>";
+            ScriptManager.RegisterStartupScript(this.Page, typeof(System.Web.UI.Page),
+           "UserMessage", strScript, false);
+        }
+        finally
+        {
+            dbobj.dbManager.Dispose();
         }
     }
     protected void btnUpdateUnit_Click(object sender, EventArgs e)
@@ -314,6 +329,13 @@ public partial class MasterForms_UnitMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            string strScript = "<script language=\"javascript\">alert('Record Not Updated. '); </script>";
+            ScriptManager.RegisterStartupScript(this.Page, typeof(System.Web.UI.Page),
+           "UserMessage", strScript, false);
+        }
+        finally
+        {
+            dbobj.dbManager.Dispose();
         }
     }
     protected void btnAddUnit_Click(object sender, EventArgs e)

@@ -28,6 +28,10 @@ public static class Database
         return units;
     }
 
+    /// <summary>How many connections the site holds open, in use or pooled: one, when each is given back.</summary>
+    public static int SiteConnections() =>
+        Convert.ToInt32(Execute("SELECT COUNT(*) FROM information_schema.PROCESSLIST WHERE ID <> CONNECTION_ID()"));
+
     private static object? Execute(string sql, params (string Name, object Value)[] parameters)
     {
         using var connection = new MySqlConnection(ConnectionString);

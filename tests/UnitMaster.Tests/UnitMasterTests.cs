@@ -122,7 +122,7 @@ public class UnitMasterTests
     }
 
     [Fact]
-    public async Task ANameThatExistsIsRefusedOnAddAndOnUpdate()
+    public async Task ANameThatExistsOrADescriptionTooLongIsRefusedOnAddAndOnUpdate()
     {
         Database.AddUnit("kg", "Kilogram");
         Database.AddUnit("ltr", "Litre");
@@ -131,12 +131,17 @@ public class UnitMasterTests
         await browser.Post(new() { ["btnAddUnit"] = "Add" });
         await browser.Post(new() { ["txtUnit"] = "kg", ["txtDescription"] = "Again", ["btnSaveUnit"] = "Save" });
         Assert.Equal("Unit Already Exist!", browser.Alert());
+        await browser.Post(new() { ["txtUnit"] = "box", ["txtDescription"] = new string('x', 501), ["btnSaveUnit"] = "Save" });
+        Assert.Equal("Unit Information Not Saved.", browser.Alert());
 
         await browser.PostBack(browser.Target("ltr"));
+        await browser.Post(new() { ["txtUpdateUnit"] = "l", ["txtUpdateDesc"] = new string('x', 501), ["btnUpdateUnit"] = "Update" });
+        Assert.Equal("Record Not Updated.", browser.Alert());
         await browser.Post(new() { ["txtUpdateUnit"] = "kg", ["txtUpdateDesc"] = "Changed", ["btnUpdateUnit"] = "Update" });
         Assert.Equal("Unit Already Exist!", browser.Alert());
 
         Assert.Equal(["kg|Kilogram", "ltr|Litre"], Database.Units());
+        Assert.Equal(1, Database.SiteConnections());
     }
 
     [Fact]
