@@ -33,7 +33,6 @@ public partial class MasterForms_UnitMaster : System.Web.UI.Page
             gdvUnits.DataSource = null;
             gdvUnits.DataBind();
 
-            DataSet ds = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(7);
             dbobj.dbManager.AddParameters(0, "@flag", 2, "Input", 0);
@@ -43,14 +42,13 @@ public partial class MasterForms_UnitMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(4, "@ResultId", "inoutparam", "Output", 150);
             dbobj.dbManager.AddParameters(5, "@OutParaID", "inoutparam", "Output", 150);
             dbobj.dbManager.AddParameters(6, "@OutParaTable", "inoutparam", "Output", 150);
-            ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbUnitMaster");
+            DataSet ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbUnitMaster");
 
             if (ds.Tables.Count != 0)
             {
                 if (ds.Tables[0].Rows.Count > 0)
                 {                  
-                    DataView dvr = new DataView();
-                    dvr = ds.Tables[0].DefaultView;
+                    DataView dvr = ds.Tables[0].DefaultView;
                     if (sortExp != string.Empty)
                     {
                         dvr.Sort = string.Format("{0} {1}", sortExp, sortDir);
@@ -102,7 +100,7 @@ public partial class MasterForms_UnitMaster : System.Web.UI.Page
             Chk = (CheckBox)dr.FindControl("Chk");
             if (Chk.Checked)
             {
-                UnitId = Convert.ToInt32(gdvUnits.DataKeys[dr.RowIndex].Value.ToString());
+                UnitId = Convert.ToInt32(gdvUnits.DataKeys[dr.RowIndex].Value);
                 try
                 {
                     dbobj.dbManager.Open();
@@ -153,7 +151,7 @@ public partial class MasterForms_UnitMaster : System.Web.UI.Page
     }
     protected void gdvUnits_RowCommand(object sender, GridViewCommandEventArgs e)
     {
-        if (e.CommandName.ToString().Trim() == "View")
+        if (e.CommandName.Trim() == "View")
         {
             Int32 UnitId = Convert.ToInt32(e.CommandArgument);
             ViewState["UnitId"] = Convert.ToString(UnitId);
@@ -169,7 +167,6 @@ public partial class MasterForms_UnitMaster : System.Web.UI.Page
     {
         try
         {
-            DataSet ds = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(7);
             dbobj.dbManager.AddParameters(0, "@flag", 3, "Input", 0);
@@ -180,7 +177,7 @@ public partial class MasterForms_UnitMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(5, "@OutParaID", "inoutparam", "Output", 150);
             dbobj.dbManager.AddParameters(6, "@OutParaTable", "inoutparam", "Output", 150);
 
-            ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbUnitMaster");
+            DataSet ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbUnitMaster");
             if (ds.Tables.Count != 0)
             {
                 if (ds.Tables[0].Rows.Count != 0)
@@ -229,7 +226,7 @@ public partial class MasterForms_UnitMaster : System.Web.UI.Page
             dbobj.dbManager.CreateParameters(7);
             dbobj.dbManager.AddParameters(0, "@flag", 1, "Input", 0);
             dbobj.dbManager.AddParameters(1, "@UnitId", 0, "Input", 0);
-            dbobj.dbManager.AddParameters(2, "@UnitNm", txtUnit.Value.ToString().Trim(), "Input", 0);
+            dbobj.dbManager.AddParameters(2, "@UnitNm", txtUnit.Value.Trim(), "Input", 0);
             dbobj.dbManager.AddParameters(3, "@Description", txtDescription.Text.Trim(), "Input", 0);
             dbobj.dbManager.AddParameters(4, "@ResultId", "inoutparam", "Output", 150);
             dbobj.dbManager.AddParameters(5, "@OutParaID", "inoutparam", "Output", 150);
@@ -287,7 +284,7 @@ public partial class MasterForms_UnitMaster : System.Web.UI.Page
             dbobj.dbManager.CreateParameters(7);
             dbobj.dbManager.AddParameters(0, "@flag", 5, "Input", 0);
             dbobj.dbManager.AddParameters(1, "@UnitId", Convert.ToInt32(ViewState["UnitId"]), "Input", 0);
-            dbobj.dbManager.AddParameters(2, "@UnitNm", txtUpdateUnit.Value.ToString().Trim(), "Input", 0);
+            dbobj.dbManager.AddParameters(2, "@UnitNm", txtUpdateUnit.Value.Trim(), "Input", 0);
             dbobj.dbManager.AddParameters(3, "@Description", txtUpdateDesc.Text.Trim(), "Input", 0);
             dbobj.dbManager.AddParameters(4, "@ResultId", "inoutparam", "Output", 150);
             dbobj.dbManager.AddParameters(5, "@OutParaID", "inoutparam", "Output", 150);
